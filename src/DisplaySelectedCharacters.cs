@@ -169,7 +169,7 @@ public class DisplaySelectedCharacters : MonoBehaviour
     void OnAttackButtonClicked(int characterIndex, int attackIndex)
     {
         Debug.Log($"Attack button {attackIndex} clicked for character: {characterSelectionData.selectedCharacters[characterIndex].name}");
-        
+        if (attackIndex == 0) Attack1(); else Attack2();
     }
 
     /// <summary>
@@ -246,9 +246,8 @@ public class DisplaySelectedCharacters : MonoBehaviour
 
     public Vector3 GetSelectedCharacterPosition()
     {
-        // Reads the prefab asset's transform, not a spawned instance, so this is the position
-        // stored in the prefab.
-        return _selectedCharacter.characterPrefab.transform.position;
+        // spawnedCharacters follows the order of the selected characters.
+        return spawnedCharacters[characterSelectionData.selectedCharacters.IndexOf(_selectedCharacter)].transform.position;
     }
     //Usada para quando o jogador clica num enimigo do personagem selecionado
     //usado para verificar os pontos do xaracter

@@ -51,7 +51,7 @@ public class MainMenu : MonoBehaviour
     }
     public void LoadButton()
     {
-        
+        SceneManager.LoadScene("BaseScene");
     }
 
     public void QuitButton()
