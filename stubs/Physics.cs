@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        const float ColliderRadius = 0.5f;
+        internal const float ColliderRadius = 0.5f;
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
             Object.FindObjectsOfType<Collider>()
@@ -82,7 +82,7 @@ namespace UnityEngine
             transform.position += velocity * Time.deltaTime;
             var own = GetComponent<Collider>();
             if (own == null) return;
-            var now = Physics.OverlapSphere(transform.position, 0.5f).Where(c => c != own).ToList();
+            var now = Physics.OverlapSphere(transform.position, Physics.ColliderRadius).Where(c => c != own).ToList();
             foreach (var other in now.Where(c => !touching.Contains(c)))
             {
                 gameObject.SendMessage("OnCollisionEnter", new Collision());
