@@ -41,8 +41,11 @@ public abstract class GameTest
 
     protected static T Get<T>(string name) => Find(name).GetComponent<T>();
 
-    protected static float Life(string enemy) => (float)typeof(EnemyScript)
-        .GetField("_life", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<EnemyScript>(enemy));
+    // What an enemy keeps in its private fields, which nothing on screen shows.
+    protected static T EnemyField<T>(string enemy, string field) => (T)typeof(EnemyScript)
+        .GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<EnemyScript>(enemy));
+
+    protected static float Life(string enemy) => EnemyField<float>(enemy, "_life");
 
     // Picks the squad and confirms it for the level that LevelsStats names (0 Tuturial, 1 Level1).
     protected static void StartLevel(int level, params string[] picks)

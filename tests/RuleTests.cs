@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -78,8 +77,7 @@ public class RuleTests : GameTest
         Assert.Equal(3, Count().GetCurrentEnemiesInLevel());
     }
 
-    static EnemiesInLevel Count() => (EnemiesInLevel)typeof(EnemyScript)
-        .GetField("enemiesInLevel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<EnemyScript>("Enemy1"));
+    static EnemiesInLevel Count() => EnemyField<EnemiesInLevel>("Enemy1", "enemiesInLevel");
 
     [Fact]
     public void EnemyTurnWaitsForTheTimeoutOnceAnEnemyIsGone()
