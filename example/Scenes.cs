@@ -134,7 +134,7 @@ public static class Scenes
         player.AddComponent<CharacterController>();
         var orientation = Make("Orientation", player.transform).transform;
         var holder = Make("CameraHolder", player.transform);
-        Set(player.AddComponent<PlayerMovement>(), ("moveSpeed", 7f), ("orientation", orientation), ("pauseMenu", PauseMenu()));
+        Set(player.AddComponent<PlayerMovement>(), ("moveSpeed", 20f), ("orientation", orientation), ("pauseMenu", PauseMenu()));
         var camera = Make("Camera");
         camera.AddComponent<Camera>();
         Set(camera.AddComponent<PlayerCamera>(), ("sensX", 10f), ("sensY", 10f), ("cameraPosition", holder), ("orientation", orientation));

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.AI;
 
 
 public class EnemyAttack : MonoBehaviour
@@ -53,9 +54,10 @@ public class EnemyAttack : MonoBehaviour
 
     private void MoveTowards(Vector3 targetPosition)
     {
-        Vector3 direction = (targetPosition - transform.position).normalized;
-        // Moves one unit per second times one frame's delta, so each turn is only a tiny step.
-        transform.position += direction * Time.deltaTime;
+        // Walks toward the hero on the NavMesh, as the turn's wander does.
+        NavMeshAgent agent = GetComponent<NavMeshAgent>();
+        agent.SetDestination(targetPosition);
+        agent.isStopped = false;
         TurnManager.Instance.OnEnemyActionComplete();
     }
 

@@ -84,8 +84,7 @@ public class PlayerMovement : MonoBehaviour
         // Built from orientation so input follows the camera's yaw; normalizing below keeps
         // diagonal input from being faster.
         _moveDirection = orientation.forward * _verticalInput + orientation.right * _horizontalInput;
-        // The force is fixed at 20; the moveSpeed field is not read anywhere.
-        _rb.AddForce(_moveDirection.normalized * 20f, ForceMode.Force);
+        _rb.AddForce(_moveDirection.normalized * moveSpeed, ForceMode.Force);
 
     }
 

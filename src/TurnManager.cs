@@ -20,6 +20,9 @@ public class TurnManager : MonoBehaviour
     private List<EnemyMovement> enemyMovements;
     private List<EnemyAttack> enemyAttacks;
 
+    private IEnumerator enemyTurn;
+    private IEnumerator enemyTurnTimer;
+
     private int enemyActionsCount = 0;
     private int totalEnemyActions = 0;
 
@@ -60,7 +63,8 @@ public class TurnManager : MonoBehaviour
     private void EndPlayerTurn()
     {
         endTurnButton.interactable = false;
-        StartCoroutine(EnemyTurnTimer());
+        enemyTurnTimer = EnemyTurnTimer();
+        StartCoroutine(enemyTurnTimer);
     }
 
     private IEnumerator EnemyTurnTimer()
@@ -73,7 +77,8 @@ public class TurnManager : MonoBehaviour
         const float maxEnemyTurnDuration = 10f;
         var timer = 0f;
 
-        StartCoroutine(EnemyTurn());
+        enemyTurn = EnemyTurn();
+        StartCoroutine(enemyTurn);
 
         // Uses scaled deltaTime, so pausing freezes the timeout.
         while ((timer < maxEnemyTurnDuration))
@@ -95,8 +100,10 @@ public class TurnManager : MonoBehaviour
         Debug.Log("Enemy's Turn");
 
         enemyActionsCount = 0;
-        // Null entries still count, e.g. 3 movers and 2 attackers need 5 OnEnemyActionComplete
-        // calls, else only the timeout ends the turn.
+        // Destroyed enemies never report, so their null entries are dropped before counting, e.g.
+        // 3 movers and 2 attackers need 5 OnEnemyActionComplete calls.
+        enemyMovements.RemoveAll(movement => movement == null);
+        enemyAttacks.RemoveAll(attack => attack == null);
         totalEnemyActions = enemyMovements.Count + enemyAttacks.Count;
 
         foreach (var movement in enemyMovements)
@@ -129,6 +136,10 @@ public class TurnManager : MonoBehaviour
 
     private void EndEnemyTurn()
     {
+        // Stops both the turn and its timer, whichever of them ends it, so neither ends a later turn.
+        StopCoroutine(enemyTurn);
+        StopCoroutine(enemyTurnTimer);
+
         foreach (var movement in enemyMovements)
         {
             if (movement != null) 

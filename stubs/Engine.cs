@@ -163,6 +163,8 @@ namespace UnityEngine
             Advance(routine);
         }
 
+        internal static void StopCoroutine(IEnumerator body) => routines.RemoveAll(routine => routine.body == body);
+
         // Runs to the next yield: null waits a frame, WaitForSeconds waits scaled time.
         static void Advance(Routine routine)
         {

@@ -154,6 +154,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(routine);
     }
 
     public class ScriptableObject : Object

@@ -79,17 +79,51 @@ public class RuleTests : GameTest
 
     static EnemiesInLevel Count() => EnemyField<EnemiesInLevel>("Enemy1", "enemiesInLevel");
 
+    static void KillEnemy2()
+    {
+        for (var hit = 0; hit < 5 && Find("Enemy2") != null; hit++) Run("click AttackA1", "click Enemy2");
+        Assert.Null(Find("Enemy2"));
+    }
+
     [Fact]
-    public void EnemyTurnWaitsForTheTimeoutOnceAnEnemyIsGone()
+    public void EnemyTurnEndsWithoutWaitingForAGoneEnemy()
     {
         StartLevel(1);
         Run("click Knight(Clone)");
-        for (var hit = 0; hit < 5 && Find("Enemy2") != null; hit++) Run("click AttackA1", "click Enemy2");
-        Assert.Null(Find("Enemy2"));
-        Run("click EndTurn", "wait 8");
-        Assert.False(Get<Button>("EndTurn").interactable);
-        Run("wait 3");
+        KillEnemy2();
+        Run("click EndTurn", "wait 4.5");
         Assert.True(Get<Button>("EndTurn").interactable);
+    }
+
+    [Fact]
+    public void AnEarlyEndedEnemyTurnsTimerLeavesTheNextOneRunning()
+    {
+        StartLevel(1, "Archer");
+        Run("click EndTurn", "wait 6.5");
+        Assert.True(Get<Button>("EndTurn").interactable);
+        Run("click EndTurn", "wait 4");
+        Assert.False(Get<Button>("EndTurn").interactable);
+    }
+
+    [Fact]
+    public void ATimedOutEnemyTurnStopsAndLeavesTheNextOneRunning()
+    {
+        StartLevel(1, "Archer");
+        Run("click EndTurn", "click Knight(Clone)");
+        KillEnemy2();
+        Run("wait 10");
+        Assert.True(Get<Button>("EndTurn").interactable);
+        Run("click EndTurn", "wait 3.5");
+        Assert.False(Get<Button>("EndTurn").interactable);
+    }
+
+    [Fact]
+    public void AnEnemyOutOfAttackRangeWalksTowardTheHero()
+    {
+        StartLevel(0);
+        Get<EnemyAttack>("Enemy1").attackRadius = 5;
+        Run("click EndTurn", "wait 6");
+        Assert.True(Vector3.Distance(Find("Enemy1").transform.position, Find("Knight(Clone)").transform.position) <= 5);
     }
 
     [Fact]
