@@ -81,7 +81,7 @@ public class TurnManager : MonoBehaviour
         StartCoroutine(enemyTurn);
 
         // Uses scaled deltaTime, so pausing freezes the timeout.
-        while ((timer < maxEnemyTurnDuration))
+        while (timer < maxEnemyTurnDuration)
         {
             timer += Time.deltaTime;
             yield return null;
