@@ -42,7 +42,7 @@ public class DisplaySelectedCharacters : MonoBehaviour
 
         // Only slots that have a character are counted, so with more characters than slots the
         // extra ones never count as dead.
-        int countdeadCharacters = 0;
+        int countDeadCharacters = 0;
 
         for(int i = 0; i < characterDisplaySlots.Length; i++)
         {
@@ -50,12 +50,12 @@ public class DisplaySelectedCharacters : MonoBehaviour
             {
                 if(charactersSelected[i].health <= 0)
                 {
-                    countdeadCharacters++;
+                    countDeadCharacters++;
                 }
             }
         }
         // Loss is checked every frame; reaching this point loads the result scene with status 1.
-        if(countdeadCharacters == charactersSelected.Count)
+        if(countDeadCharacters == charactersSelected.Count)
         {
             
             PlayerPrefs.SetInt("LastLevelStatus",1);

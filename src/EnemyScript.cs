@@ -87,8 +87,8 @@ public class EnemyScript : MonoBehaviour
     /// </summary>
     public float CalculateProbability()
     {
-        Vector3 targetPosition = _displaySelectedCharacters.GetSelectedCharacterPosition();
-        float distance = Vector3.Distance(targetPosition, _rb.position);
+        Vector3 characterPosition = _displaySelectedCharacters.GetSelectedCharacterPosition();
+        float distance = Vector3.Distance(characterPosition, _rb.position);
 
         Debug.Log($"Distance to target: {distance}");
 

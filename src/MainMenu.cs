@@ -23,7 +23,7 @@ public class MainMenu : MonoBehaviour
 
         List<string> options = new List<string>();
 
-        int currentResolution = 0;
+        int currentResolutionIndex = 0;
 
         for (int i = 0; i < resolutions.Length; i++)
         {
@@ -35,13 +35,13 @@ public class MainMenu : MonoBehaviour
             {
                 if (resolutions[i].height == Screen.currentResolution.height)
                 {
-                    currentResolution = i;
+                    currentResolutionIndex = i;
                 }
             }
 
         }
         resolutionDropdown.AddOptions(options);
-        resolutionDropdown.value = currentResolution;
+        resolutionDropdown.value = currentResolutionIndex;
         resolutionDropdown.RefreshShownValue();
     }
 

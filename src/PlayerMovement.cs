@@ -69,7 +69,7 @@ public class PlayerMovement : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        MovePLayer();
+        MovePlayer();
     }
 
     private void MyInput()
@@ -79,7 +79,7 @@ public class PlayerMovement : MonoBehaviour
 
     }
 
-    private void MovePLayer()
+    private void MovePlayer()
     {
         // Built from orientation so input follows the camera's yaw; normalizing below keeps
         // diagonal input from being faster.
