@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules the jobs rest on, one test a path.
+// The rules the features rest on, one test a path.
 public class RuleTests : GameTest
 {
     [Fact]
@@ -11,9 +11,9 @@ public class RuleTests : GameTest
         Scenes.Levels._currentLevel = 1;
         Load("CharacterSelectionScene");
         Run("click Knight", "click Archer", "click Mage", "click Rogue");
-        Assert.Equal(new[] { "Knight", "Archer", "Mage" }, JobTests.ShownSlots());
+        Assert.Equal(new[] { "Knight", "Archer", "Mage" }, FeatureTests.ShownSlots());
         Run("click Archer");
-        Assert.Equal(new[] { "Knight", "Mage" }, JobTests.ShownSlots());
+        Assert.Equal(new[] { "Knight", "Mage" }, FeatureTests.ShownSlots());
         Run("click Confirm");
         Assert.Equal("Level1", Engine.SceneName);
     }

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One short test for each job in the jobs list, in its order.
-public class JobTests : GameTest
+// One short test for each thing the game does.
+public class FeatureTests : GameTest
 {
     [Fact]
     public void PlayLoadsTheHub()
